@@ -4,7 +4,7 @@ using System.Collections;
 
 public class FadeManager : SingletonMonoBehaviour<FadeManager> {
 
-  private Texture2D blackTexture;
+  private Texture2D blackTexture = Texture2D.whiteTexture;
   private float fadeAlpha = 0;
   private bool isFading = false;
 

@@ -175,7 +175,7 @@ public class Sn1 : MonoBehaviour {
 			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("kachi");
 		}
 
-    if (GUI.Button (new Rect(cx - grid*38,grid*4,grid*12,grid*5), maru[0]+"Exit", btstyle)) {
+    if (GUI.Button (new Rect(cx - grid*38,grid*4,grid*12,grid*5), "   Exit", btstyle)) {
       Application.Quit();
     }
 	}
