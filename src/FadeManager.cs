@@ -20,6 +20,8 @@ public class FadeManager : SingletonMonoBehaviour<FadeManager> {
 
   // Public
   public void LoadLevel (string scene, float interval){
+		// One transition at a time, so a second click cannot load the scene twice.
+		if (isFading)return;
 		StartCoroutine(TransScene(scene, interval));
 	}
 

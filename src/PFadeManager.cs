@@ -24,13 +24,15 @@ public class PFadeManager : SingletonMonoBehaviour<PFadeManager> {
 
   // Public
   public void LoadLevel (float scene, float interval){
+  // One page turn at a time, so a second click cannot turn two pages.
+  if (isFading)return;
   OnGUI();
 
   // The scene argument is a grey level, not a scene: 0.9 tints the overlay light grey.
   fcolor=scene;
 
 	// A plain white texture, so GUI.color alone sets the overlay's colour and alpha.
-	blackTexture = new Texture2D(32, 32, TextureFormat.ARGB32, false);
+	if (blackTexture == null) blackTexture = new Texture2D(32, 32, TextureFormat.ARGB32, false);
 		for (int y = 0; y < blackTexture.height; y++){
 			for (int x = 0; x < blackTexture.width; x++){
 				blackTexture.SetPixel(x, y, Color.white);

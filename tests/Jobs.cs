@@ -67,8 +67,10 @@ public class Jobs {
 	public void J3_ChooseEpisodeFadesToIt(string episode, int story) {
 		Title();
 		Program.Click(episode);
-		var frames = new List<(string scene, Color? overlay)>();
-		for (int i = 0; i < 78; i++, Engine.Frame()) frames.Add((SceneManager.active, Overlay));
+		Program.Click(episode);
+		var frames = new List<(string scene, Color? overlay, GameObject sn2)>();
+		for (int i = 0; i < 78; i++, Engine.Frame()) frames.Add((SceneManager.active, Overlay, GameObject.Find("Sn2")));
+		Assert.Single(frames.Where(f => f.sn2 is not null).Select(f => f.sn2).Distinct());
 		Assert.Equal(1f, frames.Max(f => f.overlay?.a));
 		Assert.All(frames, f => Assert.True(f.overlay is null or { r: 0, g: 0, b: 0 }));
 		Assert.InRange(frames.FindIndex(f => f.scene == "Sn2") / 60f, 0.7f, 0.8f);
@@ -81,9 +83,12 @@ public class Jobs {
 	public void J4_ReadEpisode() {
 		Open("第１話");
 		Program.Click("一つ目");
+		Program.Click("一つ目");
 		for (int i = 0; i < 60 && Buttons.Last().Contains("一つ目"); i++) Engine.Frame();
 		Assert.Contains("二つ目", Buttons.Last());
 		Assert.True(Overlay is { r: 0.9f, a: > 0.95f });
+		Program.Wait(1.5f);
+		Assert.Contains("二つ目", Buttons.Last());
 		ReadToEnd();
 		Assert.Contains("三つ目", Buttons.Last());
 		Assert.Equal(["Back", "Title", "Next"], Buttons.SkipLast(1));
