@@ -32,13 +32,15 @@ public class PFadeManager : SingletonMonoBehaviour<PFadeManager> {
   fcolor=scene;
 
 	// A plain white texture, so GUI.color alone sets the overlay's colour and alpha.
-	if (blackTexture == null) blackTexture = new Texture2D(32, 32, TextureFormat.ARGB32, false);
+	if (blackTexture == null){
+	blackTexture = new Texture2D(32, 32, TextureFormat.ARGB32, false);
 		for (int y = 0; y < blackTexture.height; y++){
 			for (int x = 0; x < blackTexture.width; x++){
 				blackTexture.SetPixel(x, y, Color.white);
 			}
 		}
 		blackTexture.Apply();
+	}
 
 
 		StartCoroutine(TransScene(scene, interval));
