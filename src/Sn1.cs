@@ -20,7 +20,7 @@ public class Sn1 : MonoBehaviour {
   public static int GetStoryNum(){
     return story;
   }
-  public static int GiftStoryNum(int i){
+  public static int SetStoryNum(int i){
     story=i;
     return story;
   }

@@ -45,7 +45,7 @@ public class TextController : SingletonMonoBehaviour<TextController> {
 	}
 
 	public void StoryNext(){
-		Sn1.GiftStoryNum(Sn1.GetStoryNum() + 1);
+		Sn1.SetStoryNum(Sn1.GetStoryNum() + 1);
 		SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("Sn2", 0.5f);
 	}
 }
