@@ -134,10 +134,10 @@ public class Sn1 : MonoBehaviour {
   // *** onGUI ***
 	void OnGUI () {
 
-	GUIStyle btstyle = new GUIStyle(("button"));
+	GUIStyle btstyle = new GUIStyle("button");
 	btstyle.fontSize = msize;
 	btstyle.normal.textColor = new Color( 0.9f, 0.9f, 0.9f, 1f ) ;  // 通常時の文字色
-	GUIStyle btstyle1 = new GUIStyle(("button"));
+	GUIStyle btstyle1 = new GUIStyle("button");
 	btstyle1.fontSize = msize;
 	btstyle1.normal.textColor = new Color( 0.6f, 0.6f, 0.6f, 1f ) ;  // 通常時の文字色
 

@@ -18,7 +18,7 @@ public class TextController : SingletonMonoBehaviour<TextController> {
 		float grid=Sn1.grid;
 		float cx=Sn1.cx;
 
-		GUIStyle btstyle = new GUIStyle(("button"));
+		GUIStyle btstyle = new GUIStyle("button");
 		btstyle.fontSize = Sn1.msize;
 
 		// Above Choice's row at grid*53.
