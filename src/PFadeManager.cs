@@ -23,13 +23,13 @@ public class PFadeManager : SingletonMonoBehaviour<PFadeManager> {
 }
 
   // Public
-  public void LoadLevel (float scene, float interval){
+  public void LoadLevel (float color, float interval){
   // One page turn at a time, so a second click cannot turn two pages.
   if (isFading)return;
   OnGUI();
 
-  // The scene argument is a grey level, not a scene: 0.9 tints the overlay light grey.
-  fcolor=scene;
+  // color is the overlay's grey level: 0.9 tints it light grey.
+  fcolor=color;
 
 	// A plain white texture, so GUI.color alone sets the overlay's colour and alpha.
 	if (blackTexture == null){
@@ -43,12 +43,12 @@ public class PFadeManager : SingletonMonoBehaviour<PFadeManager> {
 	}
 
 
-		StartCoroutine(TransScene(scene, interval));
+		StartCoroutine(TransScene(color, interval));
 
 	}
 
   // IEnumerator
-	private IEnumerator TransScene (float scene, float interval){
+	private IEnumerator TransScene (float color, float interval){
 		isFading = true;
 
     // 徐々に暗く
