@@ -80,10 +80,10 @@ public class Sn1 : MonoBehaviour {
 	/// An unlisted width falls back to 800x600; a listed one keeps what SetFirst chose.
 	/// </summary>
 	void ScreenCheck(){
-		for(int i=0; i<6; i++){
+		for(int i=0; i<size.Length; i++){
 			if(size[i]==Screen.width){
 				break;
-			}else if(i == 5){
+			}else if(i == size.Length - 1){
 				width=800;
 				height=600;
 			}
@@ -107,7 +107,7 @@ public class Sn1 : MonoBehaviour {
 	}
 	
 	void SizeCheck(){
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < maru.Length; i++) {
 			if(size[i]==Screen.width){
 				maru[i]="<b>○</b> ";
 			}else{
