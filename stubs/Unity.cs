@@ -8,8 +8,8 @@ public class Object {
 	internal bool dead;
 	public static bool operator ==(Object a, Object b) => a is null || a.dead ? b is null || b.dead : ReferenceEquals(a, b);
 	public static bool operator !=(Object a, Object b) => !(a == b);
-	public static Object FindObjectOfType(Type t) => GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.c).FirstOrDefault(t.IsInstanceOfType);
-	public static void Destroy(GameObject g) { g.dead = true; g.c.ForEach(c => c.dead = true); GameObject.all.Remove(g); }
+	public static Object FindObjectOfType(Type t) => GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components).FirstOrDefault(t.IsInstanceOfType);
+	public static void Destroy(GameObject g) { g.dead = true; g.components.ForEach(c => c.dead = true); GameObject.all.Remove(g); }
 	public static void DontDestroyOnLoad(GameObject g) => g.keep = true;
 }
 
@@ -19,17 +19,17 @@ public class Component : Object {
 
 public class GameObject : Object {
 	public static List<GameObject> all = new();
-	public List<Component> c = new();
+	public List<Component> components = new();
 	public bool activeSelf = true, keep;
 	GameObject parent;
 	public GameObject(string n, GameObject p = null) { name = n; parent = p; all.Add(this); }
 	string Path => parent == null ? name : parent.Path + "/" + name;
 	public static GameObject Find(string p) => all.Find(g => g.activeSelf && g.Path == p);
 	public void SetActive(bool a) => activeSelf = a;
-	public T GetComponent<T>() => c.OfType<T>().FirstOrDefault();
+	public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 	public T AddComponent<T>() where T : Component, new() {
 		var x = new T { gameObject = this };
-		c.Add(x);
+		components.Add(x);
 		(x as MonoBehaviour)?.Call("Awake");
 		return x;
 	}
@@ -37,15 +37,15 @@ public class GameObject : Object {
 
 public class MonoBehaviour : Component {
 	internal bool started;
-	List<IEnumerator> co = new();
-	Dictionary<string, float> inv = new();
+	List<IEnumerator> coroutines = new();
+	Dictionary<string, float> invokes = new();
 	internal bool Live => !dead && gameObject.activeSelf;
 	internal void Call(string m) => GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
-	public void StartCoroutine(IEnumerator e) { if (e.MoveNext()) co.Add(e); }
-	public void Invoke(string m, float t) => inv[m] = t;
+	public void StartCoroutine(IEnumerator e) { if (e.MoveNext()) coroutines.Add(e); }
+	public void Invoke(string m, float t) => invokes[m] = t;
 	internal void Tick() {
-		foreach (var e in co.ToList()) if (!e.MoveNext()) co.Remove(e);
-		foreach (var (m, t) in inv.ToList()) if ((inv[m] = t - Time.deltaTime) <= 0) { inv.Remove(m); Call(m); }
+		foreach (var e in coroutines.ToList()) if (!e.MoveNext()) coroutines.Remove(e);
+		foreach (var (m, t) in invokes.ToList()) if ((invokes[m] = t - Time.deltaTime) <= 0) { invokes.Remove(m); Call(m); }
 	}
 }
 
@@ -53,7 +53,7 @@ public class MonoBehaviour : Component {
 public static class Engine {
 	public static void Frame() {
 		Screen.Apply();
-		var bs = GameObject.all.SelectMany(g => g.c).OfType<MonoBehaviour>().ToList();
+		var bs = GameObject.all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 		foreach (var b in bs) if (b.Live && !b.started) { b.started = true; b.Call("Start"); }
 		foreach (var b in bs) if (b.Live) b.Call("Update");
 		foreach (var b in bs) if (b.Live) b.Tick();
